@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+
+namespace Dot.StreamObject
+{
+	public class QueryRows
+	{
+		public string CommandText = "";
+		public int Top = 0;
+		private StreamContext _Trans;
+		private List<Dictionary<string, object>> _Rows = new List<Dictionary<string, object>>();
+		private int _Position = 0;
+
+		public QueryRows(StreamContext trans)
+		{
+			_Trans = trans;
+		}
+
+		public void Open()
+		{
+			_Rows = _Trans.Select(CommandText);
+			if (Top > 0 && _Rows.Count > Top)
+				_Rows.RemoveRange(Top, _Rows.Count - Top);
+			_Position = 0;
+		}
+
+		public bool EOF
+		{
+			get { return _Position >= _Rows.Count; }
+		}
+
+		public void MoveNext()
+		{
+			_Position++;
+		}
+
+		public object this[int index]
+		{
+			get { return new List<object>(_Rows[_Position].Values)[index]; }
+		}
+
+		public void Close()
+		{
+			_Rows.Clear();
+		}
+	}
+}
