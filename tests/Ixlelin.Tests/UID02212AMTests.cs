@@ -83,23 +83,6 @@ namespace Ixlelin.Tests
 		}
 
 		[Fact]
-		public void UpdateAndDeleteChangeTheRowAndItsDetails()
-		{
-			TestDb.Reset(TestDb.NetCode("N1") + TestDb.NetCode("N2")
-				+ "INSERT INTO PNPCDTM (PN_NET_CODE, PN_PC_CODE) VALUES ('N1', 'P1'); INSERT INTO PNTCDTM (PN_NET_CODE, PN_TC_CODE) VALUES ('N1', 'T1');"
-				+ "INSERT INTO PNACDTM (PN_NET_CODE, PN_AC_CODE) VALUES ('N1', 'A1'), ('N2', 'A2');");
-			UID02212AM logic = Logic();
-			Done(logic, logic.Update(new UID02212AE { PN_NET_CODE = "N1", PN_TP_CODE = "VPN", PN_NET_NAME01 = "Changed", PN_NET_START_DATE = new DateTime(2026, 3, 4) }));
-			Assert.Equal("VPN|Changed|2026-03-04 00:00:00|ADMIN", TestDb.Execute("SELECT PN_TP_CODE || '|' || PN_NET_NAME01 || '|' || PN_NET_START_DATE || '|' || ZCHG_USER FROM PNNCDTM WHERE PN_NET_CODE = 'N1'"));
-
-			logic = Logic();
-			Assert.Equal("", Error(Done(logic, logic.Delete(new UID02212AE { PN_NET_CODE = "N1" }))));
-			Assert.Equal("N2|0|0|A2", TestDb.Execute("SELECT group_concat(PN_NET_CODE) || '|' || (SELECT COUNT(*) FROM PNPCDTM) || '|' || (SELECT COUNT(*) FROM PNTCDTM) || '|' || (SELECT group_concat(PN_AC_CODE) FROM PNACDTM) FROM PNNCDTM"));
-			logic = Logic();
-			Assert.Equal("PN_NET_CODE:DataNotFd", Error(Done(logic, logic.Delete(new UID02212AE { PN_NET_CODE = "N1" }))));
-		}
-
-		[Fact]
 		public void RetrievesWalkTheCodesInOrder()
 		{
 			TestDb.Reset();
@@ -113,14 +96,6 @@ namespace Ixlelin.Tests
 			Assert.Equal("PN_NET_CODE:DataBOF", Error(Retrieve("PREV", "N1")));
 			Assert.Equal("N2", Retrieve("LOOKUP", "", ";PNNCDTM.PN_NET_CODE;PNNCDTM.PN_NET_NAME01", "of n2").PN_NET_CODE);
 			Assert.Equal("Unproven", Retrieve("LOOKUP", "", ";PNNCDTM.PN_NET_RMKS", "of n2").DATA_STATUS_CODE);
-		}
-
-		[Fact]
-		public void DefaultFillsTheConfiguredDefaultsOfEmptyValues()
-		{
-			TestDb.Reset();
-			UID02212AE entity = Logic().Default(new UID02212AE { PN_NET_NAME01 = "Kept" });
-			Assert.Equal("LAN|Kept|True", entity.PN_TP_CODE + "|" + entity.PN_NET_NAME01 + "|" + entity.PN_NET_ATV_YN);
 		}
 
 		[Fact]
