@@ -141,6 +141,21 @@ namespace Ixlelin.Tests
 		}
 
 		[Fact]
+		public void GridPagesGoThroughTheUserEventAndAreKept()
+		{
+			string rows = "";
+			for (int i = 10; i < 26; i++)
+				rows += TestDb.NetCode("N" + i);
+			TestDb.Reset(rows);
+			Assert.Equal(15, GridRows(Page("ZZLiveBlock=DEMO")));
+			string page = Page(Posted + "ZZEventArgs=Wxf:2&ZZEventStatus=VIEW&" + Form("N12", "LAN", "Typed"));
+			Assert.Equal(1, GridRows(page));
+			Assert.Equal("Typed|VIEW", Value(page, "Txt_PNNCDTM_PN_NET_NAME01") + "|" + Value(page, "ZZVIEW_STATUS_CODE"));
+			page = Page(Posted + "ZZEventArgs=RETRIEVE:NEXT&ZZEventStatus=VIEW&ZZPANEL.UID02212A.view_status=" + HttpUtility.UrlEncode(Value(page, "ZZPANEL.UID02212A.view_status")) + "&" + Form("N12", "LAN", ""));
+			Assert.Equal("N13|1", Value(page, "Txt_PNNCDTM_PN_NET_CODE") + "|" + GridRows(page));
+		}
+
+		[Fact]
 		public void AnUnknownLiveBlockHasNoAccessAndChangesNothing()
 		{
 			TestDb.Reset(TestDb.NetCode("N1"));
