@@ -8,7 +8,7 @@ namespace Dot.StreamObject
 		public string CommandText = "";
 		public int Top = 0;
 		private StreamContext _Trans;
-		private List<Dictionary<string, object>> _Rows = new List<Dictionary<string, object>>();
+		private List<object[]> _Rows = new List<object[]>();
 		private int _Position = 0;
 
 		public QueryRows(StreamContext trans)
@@ -18,7 +18,7 @@ namespace Dot.StreamObject
 
 		public void Open()
 		{
-			_Rows = _Trans.Select(CommandText);
+			_Rows = _Trans.Select(CommandText).ConvertAll(row => new List<object>(row.Values).ToArray());
 			if (Top > 0 && _Rows.Count > Top)
 				_Rows.RemoveRange(Top, _Rows.Count - Top);
 			_Position = 0;
@@ -36,7 +36,7 @@ namespace Dot.StreamObject
 
 		public object this[int index]
 		{
-			get { return new List<object>(_Rows[_Position].Values)[index]; }
+			get { return _Rows[_Position][index]; }
 		}
 
 		public void Close()

@@ -60,10 +60,14 @@ namespace Ixlelin.Framework.UI
 
 			ZZCOLUMN column = new ZZCOLUMN();
 			column.Trans = Trans;
+			List<bool> isKey = query.AttributeMappings.ConvertAll(mapping =>
+			{
+				column.getDefault(mapping.TableName, mapping.ColumnName);
+				return column.PK_COLUMN_BIT;
+			});
 			int page = VIEW_STATUS.getInteger("PAGE");
 			if (ZZEventArgs.StartsWith(Name + ":"))
 				int.TryParse(ZZEventArgs.Substring(Name.Length + 1), out page);
-			List<DataRow> all = new List<DataRow>();
 			for (; !rows.EOF; rows.MoveNext())
 			{
 				Wxf.AddNew();
@@ -72,8 +76,7 @@ namespace Ixlelin.Framework.UI
 				{
 					AttributeMapping mapping = query.AttributeMappings[i];
 					Wxf[mapping.Name] = rows[i];
-					column.getDefault(mapping.TableName, mapping.ColumnName);
-					if (column.PK_COLUMN_BIT)
+					if (isKey[i])
 						keys.Add(Ixlelin.Framework.Util.ZZGeneral.Base64Encoder(mapping.ColumnName + "=" + rows[i]));
 				}
 				Wxf.PK_DATA = string.Join("|", keys);
