@@ -31,7 +31,7 @@ namespace Ixlelin.Tests
 
 		private static string Messages(string page)
 		{
-			return Regex.Match(page, "<ul class=\"messages\">(.*?)</ul>").Groups[1].Value;
+			return Regex.Match(page, "<ul class=\"messages\">(.*?)</ul>", RegexOptions.Singleline).Groups[1].Value;
 		}
 
 		private static int GridRows(string page)
@@ -109,6 +109,10 @@ namespace Ixlelin.Tests
 			Assert.Equal("N2", Value(page, "Txt_PNNCDTM_PN_NET_CODE"));
 			Assert.Equal("N2|0|0|A2", TestDb.Execute("SELECT group_concat(PN_NET_CODE) || '|' || (SELECT COUNT(*) FROM PNPCDTM) || '|' || (SELECT COUNT(*) FROM PNTCDTM) || '|' || (SELECT group_concat(PN_AC_CODE) FROM PNACDTM) FROM PNNCDTM"));
 			Assert.Contains("Network code: was not found.", Messages(Page(Posted + "ZZEventArgs=DELETE&ZZEventStatus=VIEW&" + Form("N1", "LAN", ""))));
+			// A database failure is shown, and nothing is deleted.
+			TestDb.Execute("ALTER TABLE PNACDTM RENAME TO PNACDTM_OLD;");
+			Assert.Contains("Network code master: ", Messages(Page(Posted + "ZZEventArgs=DELETE&ZZEventStatus=VIEW&" + Form("N2", "LAN", ""))));
+			Assert.Equal(1L, TestDb.Execute("SELECT COUNT(*) FROM PNNCDTM"));
 		}
 
 		[Fact]
@@ -132,9 +136,10 @@ namespace Ixlelin.Tests
 		[Fact]
 		public void PickupAndActiveTabShowTheirRecord()
 		{
-			TestDb.Reset(TestDb.NetCode("N1") + TestDb.NetCode("N2") + TestDb.NetCode("N3"));
+			TestDb.Reset(TestDb.NetCode("N1") + TestDb.NetCode("N2") + TestDb.NetCode("N3") + "INSERT INTO ZZTAB VALUES ('UID02212A', 'UID02212B', 'Other', 2);");
 			string page = Page(Posted + "ZZEventArgs=RETRIEVE:PICKUP&ZZEventStatus=VIEW&ZZEventOpts=" + HttpUtility.UrlEncode("UE5fTkVUX0NPREU9TjM=") + "&" + Form("N1", "LAN", "Name of N1"));
 			Assert.Equal("N3", Value(page, "Txt_PNNCDTM_PN_NET_CODE"));
+			Assert.Contains("formaction=\"UID02212B.aspx?ZZEventArgs=RETRIEVE%3aACTIVETAB&amp;ZZEventStatus=VIEW\" class=\"tab\">Other<", page);
 
 			page = Page(Posted + "ZZEventArgs=RETRIEVE:ACTIVETAB&ZZEventStatus=VIEW&ZZPANEL.UID02212A.XPN_NET_CODE=N2&" + Form("N1", "LAN", "Name of N1"));
 			Assert.Equal("Name of N2", Value(page, "Txt_PNNCDTM_PN_NET_NAME01"));

@@ -54,7 +54,7 @@ namespace Ixlelin.Framework.UI
 				writer.Write("<input type=\"hidden\"" + Window.Attr("name", value.Key) + Window.Attr("value", value.Value.ToString()) + ">");
 			writer.Write("<div class=\"tabs\">");
 			foreach (VContexts tab in Tabs)
-				Window.Button(writer, uid, tab.getValue("CAPTION"), "RETRIEVE:ACTIVETAB", viewStatus, "", "tab");
+				Window.Button(writer, tab.getValue("TAB_UID"), tab.getValue("CAPTION"), "RETRIEVE:ACTIVETAB", viewStatus, "", "tab");
 			writer.Write("</div>");
 		}
 	}

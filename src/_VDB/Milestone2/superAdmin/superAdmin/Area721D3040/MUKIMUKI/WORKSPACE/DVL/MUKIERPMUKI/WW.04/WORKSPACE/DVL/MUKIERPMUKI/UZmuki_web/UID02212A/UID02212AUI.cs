@@ -62,7 +62,7 @@ namespace Ixlelin.UserPanel
                     _XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "PN_NET_CODE";
 
                     _UID02212AV.ZZPanels["UID02212A", "lookup"] = _UID02212AV.ZZLookup;
-                    _UID02212AV.ZZPanels["UID02212A", "column"] = _UID02212AV.ZZLookup;
+                    _UID02212AV.ZZPanels["UID02212A", "column"] = _UID02212AV.ZZWebOption;
                 }
             }
             else if (cDefined_Code == "PICKUP")
@@ -225,6 +225,7 @@ namespace Ixlelin.UserPanel
             }
             catch (Exception ex)
             {
+                _UID02212AV.Exceptions.Add(new LogisticException("UID02212A", ex.Message, ""));
                 Dot.StreamObject.ZZTrace.Error(ZFILE_NAME, ex);
                 try
                 {
