@@ -43,7 +43,7 @@ namespace Ixlelin.UserPanel
         public UID02212AE() { }
 
         /// <summary>
-        /// Gets or sets the PN_NET_CODE for the UMPNLME.
+        /// Gets or sets the PN_NET_CODE of the network code.
         /// </summary>
         /// <value>The '<c>PN_NET_CODE</c>' property represents the value of the '<c>PN_NET_CODE</c>' column.</value>
         [AttributeMapping(TableName = "PNNCDTM", ColumnName = "PN_NET_CODE")]        
@@ -53,7 +53,7 @@ namespace Ixlelin.UserPanel
             set { _PN_NET_CODE = value; }
         }
         /// <summary>
-        /// Gets or sets the PN_TP_CODE for the UMPNLME.
+        /// Gets or sets the PN_TP_CODE of the network code.
         /// </summary>
         /// <value>The '<c>PN_TP_CODE</c>' property represents the value of the '<c>PN_TP_CODE</c>' column.</value>
         [AttributeMapping(TableName = "PNNCDTM", ColumnName = "PN_TP_CODE")]        
@@ -63,7 +63,7 @@ namespace Ixlelin.UserPanel
             set { _PN_TP_CODE = value; }
         }
         /// <summary>
-        /// Gets or sets the PN_NET_NAME01 for the UMPNLME.
+        /// Gets or sets the PN_NET_NAME01 of the network code.
         /// </summary>
         /// <value>The '<c>PN_NET_NAME01</c>' property represents the value of the '<c>PN_NET_NAME01</c>' column.</value>
         [AttributeMapping(TableName = "PNNCDTM", ColumnName = "PN_NET_NAME01")]        
@@ -73,7 +73,7 @@ namespace Ixlelin.UserPanel
             set { _PN_NET_NAME01 = value; }
         }
         /// <summary>
-        /// Gets or sets the PN_NET_START_DATE for the UMPNLME.
+        /// Gets or sets the PN_NET_START_DATE of the network code.
         /// </summary>
         /// <value>The '<c>PN_NET_START_DATE</c>' property represents the value of the '<c>PN_NET_START_DATE</c>' column.</value>
         [AttributeMapping(TableName = "PNNCDTM", ColumnName = "PN_NET_START_DATE")]        
@@ -83,7 +83,7 @@ namespace Ixlelin.UserPanel
             set { _PN_NET_START_DATE = value; }
         }
         /// <summary>
-        /// Gets or sets the PN_NET_FINAL_DATE for the UMPNLME.
+        /// Gets or sets the PN_NET_FINAL_DATE of the network code.
         /// </summary>
         /// <value>The '<c>PN_NET_FINAL_DATE</c>' property represents the value of the '<c>PN_NET_FINAL_DATE</c>' column.</value>
         [AttributeMapping(TableName = "PNNCDTM", ColumnName = "PN_NET_FINAL_DATE")]        
@@ -93,7 +93,7 @@ namespace Ixlelin.UserPanel
             set { _PN_NET_FINAL_DATE = value; }
         }
         /// <summary>
-        /// Gets or sets the PN_NET_ATV_YN for the UMPNLME.
+        /// Gets or sets the PN_NET_ATV_YN of the network code.
         /// </summary>
         /// <value>The '<c>PN_NET_ATV_YN</c>' property represents the value of the '<c>PN_NET_ATV_YN</c>' column.</value>
         [AttributeMapping(TableName = "PNNCDTM", ColumnName = "PN_NET_ATV_YN")]        
@@ -103,7 +103,7 @@ namespace Ixlelin.UserPanel
             set { _PN_NET_ATV_YN = value; }
         }
         /// <summary>
-        /// Gets or sets the PN_NET_RMKS for the UMPNLME.
+        /// Gets or sets the PN_NET_RMKS of the network code.
         /// </summary>
         /// <value>The '<c>PN_NET_RMKS</c>' property represents the value of the '<c>PN_NET_RMKS</c>' column.</value>
         [AttributeMapping(TableName = "PNNCDTM", ColumnName = "PN_NET_RMKS")]        
@@ -113,7 +113,7 @@ namespace Ixlelin.UserPanel
             set { _PN_NET_RMKS = value; }
         }
         /// <summary>
-        /// Gets or sets the DATA_STATUS_CODE for the UMPNLME.
+        /// Gets or sets the DATA_STATUS_CODE of the network code.
         /// </summary>
         /// <value>The '<c>DATA_STATUS_CODE</c>' property represents the value of the '<c>DATA_STATUS_CODE</c>' column.</value>
         public string DATA_STATUS_CODE
@@ -123,7 +123,7 @@ namespace Ixlelin.UserPanel
         }
 
         /// <summary>
-        /// Gets or sets the DATA_ATVT_CODE for the UMPNLME.
+        /// Gets or sets the DATA_ATVT_CODE of the network code.
         /// </summary>
         /// <value>The '<c>DATA_ATVT_CODE</c>' property represents the value of the '<c>DATA_ATVT_CODE</c>' column.</value>
         public string DATA_ATVT_CODE

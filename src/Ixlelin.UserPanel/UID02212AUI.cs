@@ -25,7 +25,7 @@ namespace Ixlelin.UserPanel
         public override void OnRetrieve(string cDefined_Code)
         {
             _XEventArgs.UDEF_CODE = cDefined_Code;
-            UID02212AE oUMPNLME = _UID02212AV.Entity;
+            UID02212AE oEntity = _UID02212AV.Entity;
             string lookup_field = "";
             Ixlelin.Framework.Util.Spliter loSpliter;
 
@@ -72,7 +72,7 @@ namespace Ixlelin.UserPanel
                 loSpliter.Separatorb = '=';
                 loSpliter.DecodeBase64 = true;
                 loSpliter.Split();
-                oUMPNLME.PN_NET_CODE = loSpliter["PN_NET_CODE"];
+                oEntity.PN_NET_CODE = loSpliter["PN_NET_CODE"];
             }
             else if (cDefined_Code == "ACTIVETAB")
             {
@@ -81,102 +81,102 @@ namespace Ixlelin.UserPanel
                 _UID02212AV.ZZEventStage = _UID02212AV.ZZPanels["UID02212A", "stage"];
                 oWebWxfPanel.VIEW_STATUS = _UID02212AV.ZZPanels.getVContexts("UID02212A", "view_status");
 
-                oUMPNLME.PN_NET_CODE = _UID02212AV.ZZPanels["UID02212A", "XPN_NET_CODE"];
+                oEntity.PN_NET_CODE = _UID02212AV.ZZPanels["UID02212A", "XPN_NET_CODE"];
             }
             Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE1 ");
-            UID02212AE oRetMiDTMP = _UID02212AM.Retrieves(_XEventArgs,oUMPNLME);
-            Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + oRetMiDTMP.DATA_STATUS_CODE);
-            foreach (LogisticException obj in oRetMiDTMP.Exceptions)
+            UID02212AE oRetEntity = _UID02212AM.Retrieves(_XEventArgs,oEntity);
+            Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + oRetEntity.DATA_STATUS_CODE);
+            foreach (LogisticException obj in oRetEntity.Exceptions)
             {
                 Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + obj.Name + " - " + obj.Logistic + " - " + obj.Refx);
             }
-            Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + oRetMiDTMP.Exceptions.Count);
-            Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, oRetMiDTMP.PN_NET_CODE);
+            Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + oRetEntity.Exceptions.Count);
+            Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, oRetEntity.PN_NET_CODE);
             
             if (cDefined_Code == "LOOKUP")
             {
-                if (oRetMiDTMP.DATA_STATUS_CODE == ("Verified"))
+                if (oRetEntity.DATA_STATUS_CODE == ("Verified"))
                 {
-                    _UID02212AV.Entity = oRetMiDTMP;
+                    _UID02212AV.Entity = oRetEntity;
                     _UID02212AV.ZZVIEW_STATUS_CODE = _UID02212AV.ZZEventStatus;
                     _UID02212AV.ZZVIEW_STAGEU_CODE = _UID02212AV.ZZEventStage;
                 }
             }
             else
             {
-                if (oRetMiDTMP.DATA_STATUS_CODE == ("Verified"))
+                if (oRetEntity.DATA_STATUS_CODE == ("Verified"))
                 {
-                    _UID02212AV.Entity = oRetMiDTMP;
+                    _UID02212AV.Entity = oRetEntity;
                     _UID02212AV.ZZVIEW_STATUS_CODE = _UID02212AV.ZZEventStatus;
                     _UID02212AV.ZZVIEW_STAGEU_CODE = _UID02212AV.ZZEventStage;
                 }
             }
-            _UID02212AV.Exceptions = oRetMiDTMP.Exceptions;
+            _UID02212AV.Exceptions = oRetEntity.Exceptions;
         }        
 
         public override void OnDefault()
         {
-            UID02212AE oUMPNLME = _UID02212AM.Default(_UID02212AV.Entity);
-            if (oUMPNLME.Exceptions.Count == 0)
+            UID02212AE oEntity = _UID02212AM.Default(_UID02212AV.Entity);
+            if (oEntity.Exceptions.Count == 0)
             {
                 base.Trans.Commit();
-                _UID02212AV.Entity = oUMPNLME;
+                _UID02212AV.Entity = oEntity;
                 _UID02212AV.ZZVIEW_STATUS_CODE = _UID02212AV.ZZEventStatus;
                 _UID02212AV.ZZVIEW_STAGEU_CODE = _UID02212AV.ZZEventStage;
             }
-            _UID02212AV.Exceptions = oUMPNLME.Exceptions;
+            _UID02212AV.Exceptions = oEntity.Exceptions;
 
         }
         
         public override void OnUpdate()
         {
-            UID02212AE oUMPNLME = _UID02212AM.Update(_UID02212AV.Entity);
-            Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + oUMPNLME.DATA_STATUS_CODE);
-            foreach (LogisticException obj in oUMPNLME.Exceptions)
+            UID02212AE oEntity = _UID02212AM.Update(_UID02212AV.Entity);
+            Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + oEntity.DATA_STATUS_CODE);
+            foreach (LogisticException obj in oEntity.Exceptions)
             {
                 Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + obj.Name + " - " + obj.Logistic + " - " + obj.Refx);
             }
-            Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + oUMPNLME.Exceptions.Count);
-            if (oUMPNLME.Exceptions.Count == 0)
+            Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + oEntity.Exceptions.Count);
+            if (oEntity.Exceptions.Count == 0)
             {
                 base.Trans.Commit();
-                _UID02212AV.Entity = oUMPNLME;
+                _UID02212AV.Entity = oEntity;
                 _UID02212AV.ZZVIEW_STATUS_CODE = _UID02212AV.ZZEventStatus;
                 _UID02212AV.ZZVIEW_STAGEU_CODE = _UID02212AV.ZZEventStage;
             }
-            _UID02212AV.Exceptions = oUMPNLME.Exceptions;
+            _UID02212AV.Exceptions = oEntity.Exceptions;
         }
 
         public override void OnAddNew()
         {
-            UID02212AE oUMPNLME = _UID02212AM.AddNew(_UID02212AV.Entity);
-            Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + oUMPNLME.DATA_STATUS_CODE);
-            foreach (LogisticException obj in oUMPNLME.Exceptions)
+            UID02212AE oEntity = _UID02212AM.AddNew(_UID02212AV.Entity);
+            Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + oEntity.DATA_STATUS_CODE);
+            foreach (LogisticException obj in oEntity.Exceptions)
             {
                 Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + obj.Name + " - " + obj.Logistic + " - " + obj.Refx);
             }
-            Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + oUMPNLME.Exceptions.Count);
-            if (oUMPNLME.Exceptions.Count == 0)
+            Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + oEntity.Exceptions.Count);
+            if (oEntity.Exceptions.Count == 0)
             {
                 base.Trans.Commit();
-                _UID02212AV.Entity = oUMPNLME;
+                _UID02212AV.Entity = oEntity;
                 _UID02212AV.ZZVIEW_STATUS_CODE = _UID02212AV.ZZEventStatus;
                 _UID02212AV.ZZVIEW_STAGEU_CODE = _UID02212AV.ZZEventStage;
             }
-            _UID02212AV.Exceptions = oUMPNLME.Exceptions;
+            _UID02212AV.Exceptions = oEntity.Exceptions;
         }
 
         public override void OnDelete()
         {
-            UID02212AE oUMPNLME = _UID02212AM.Delete(_UID02212AV.Entity);
-            if (oUMPNLME.Exceptions.Count == 0)
+            UID02212AE oEntity = _UID02212AM.Delete(_UID02212AV.Entity);
+            if (oEntity.Exceptions.Count == 0)
             {
                 base.Trans.Commit();
                 OnRetrieve("NEXT");
                 _UID02212AV.ZZVIEW_STATUS_CODE = _UID02212AV.ZZEventStatus;
                 _UID02212AV.ZZVIEW_STAGEU_CODE = _UID02212AV.ZZEventStage;
             }
-            _UID02212AV.Exceptions = oUMPNLME.Exceptions;
+            _UID02212AV.Exceptions = oEntity.Exceptions;
         }
 
         public override void OnUserDef(string cAction_Code, string cDefined_Code)
@@ -185,15 +185,15 @@ namespace Ixlelin.UserPanel
             _XEventArgs.Events = cAction_Code;
             _XEventArgs.STATUS_CODE = _UID02212AV.ZZVIEW_STATUS_CODE;
             _XEventArgs.Sender = "UID02212A";
-            UID02212AE oUMPNLME = _UID02212AM.UserDefine(_XEventArgs,_UID02212AV.Entity);
-            if (oUMPNLME.Exceptions.Count == 0)
+            UID02212AE oEntity = _UID02212AM.UserDefine(_XEventArgs,_UID02212AV.Entity);
+            if (oEntity.Exceptions.Count == 0)
             {
-                _UID02212AV.Entity = oUMPNLME;
+                _UID02212AV.Entity = oEntity;
                 _UID02212AV.ZZVIEW_STATUS_CODE = _UID02212AV.ZZEventStatus;
                 _UID02212AV.ZZVIEW_STAGEU_CODE = _UID02212AV.ZZEventStage;
                 Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, cAction_Code + "," + cDefined_Code);
             }
-            _UID02212AV.Exceptions = oUMPNLME.Exceptions;
+            _UID02212AV.Exceptions = oEntity.Exceptions;
         }
 
         public override void Process()
