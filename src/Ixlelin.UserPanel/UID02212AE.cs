@@ -16,7 +16,7 @@ namespace Ixlelin.UserPanel
         private DateTime _PN_NET_FINAL_DATE;
         private bool _PN_NET_ATV_YN = false;
         private string _PN_NET_RMKS = "";
-        public List<Dot.StreamObject.LogisticException> Exceptions = new List<LogisticException>();
+        public List<LogisticException> Exceptions = new List<LogisticException>();
 
         private string _DATA_ATVT_CODE = "";
         private string _DATA_STATUS_CODE = "Unproven";

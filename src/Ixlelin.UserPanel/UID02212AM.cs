@@ -13,17 +13,17 @@ using Ixlelin.Framework.Business;
 
 namespace Ixlelin.UserPanel
 {
-	public class UID02212AM : Ixlelin.Framework.Business.BLogic
+	public class UID02212AM : BLogic
 	{
 		private const string ZFILE_NAME = "UID02212AM";
 
 		private const string IXLELIN_EDITION = "MIN";
 
-		private Dot.StreamObject.CriteriaRetrieve objRetrieveEntity;
+		private CriteriaRetrieve objRetrieveEntity;
 
-		private System.Collections.Generic.List<Dot.StreamObject.EntityObject> objEntityContainer;
+		private List<EntityObject> objEntityContainer;
 
-		private Dot.StreamObject.Condition objCondition;
+		private Condition objCondition;
 
 		private ZZDefault objDefault = new ZZDefault();
 
@@ -36,7 +36,7 @@ namespace Ixlelin.UserPanel
 		private XConvert _Convert = new XConvert();
 
 		//--------------------------------------
-		// l Constructor
+		// Constructor
 		//--------------------------------------
 		public UID02212AM()
 		{
@@ -44,7 +44,7 @@ namespace Ixlelin.UserPanel
 		}
 		
 		//--------------------------------------
-		// l Initialize
+		// Initialize
 		//--------------------------------------
 		public void Initialize()
 		{
@@ -70,7 +70,7 @@ namespace Ixlelin.UserPanel
 
 
 		//--------------------------------------
-		// l Verify
+		// Verify
 		//--------------------------------------
 		public UID02212AE Verify(UID02212AE _Entity)
 		{
@@ -87,7 +87,7 @@ namespace Ixlelin.UserPanel
 			}
 			else
 			{
-				objRetrieveEntity = new Dot.StreamObject.CriteriaRetrieve(typeof(PNTPCDMEntity));
+				objRetrieveEntity = new CriteriaRetrieve(typeof(PNTPCDMEntity));
 	    		objCondition = objRetrieveEntity.NewCondition();
 				objCondition.Equals("PN_TP_CODE",_Entity.PN_TP_CODE);
 				objRetrieveEntity.Top = 1;
@@ -118,18 +118,18 @@ namespace Ixlelin.UserPanel
 		}
 
 		//--------------------------------------
-		// l Verify
+		// Verify
 		//--------------------------------------
-		public System.Collections.Generic.List<UID02212AE> Verify(System.Collections.Generic.List<UID02212AE> _Entitys)
+		public List<UID02212AE> Verify(List<UID02212AE> _Entitys)
 		{
-			System.Collections.Generic.List<UID02212AE> _Results = new System.Collections.Generic.List<UID02212AE>();
+			List<UID02212AE> _Results = new List<UID02212AE>();
 			foreach (UID02212AE _Entity in _Entitys)
 				_Results.Add(this.Verify(_Entity));
 			return _Results;
 		}
 
 		//--------------------------------------
-		// l Default
+		// Default
 		//--------------------------------------
 		public UID02212AE Default(UID02212AE _Entity)
 		{
@@ -144,18 +144,18 @@ namespace Ixlelin.UserPanel
 		}
 
 		//--------------------------------------
-		// l Default
+		// Default
 		//--------------------------------------
-		public System.Collections.Generic.List<UID02212AE> Default(System.Collections.Generic.List<UID02212AE> _Entitys)
+		public List<UID02212AE> Default(List<UID02212AE> _Entitys)
 		{
-			System.Collections.Generic.List<UID02212AE> _Results = new System.Collections.Generic.List<UID02212AE>();
+			List<UID02212AE> _Results = new List<UID02212AE>();
 			foreach (UID02212AE _Entity in _Entitys)
 				_Results.Add(this.Default(_Entity));
 			return _Results;
 		}
 
 		//--------------------------------------
-		// l Search
+		// Search
 		//--------------------------------------
 		public UID02212AE Search(XEventArgs objEventArgs, UID02212AE _Entity)
 		{
@@ -178,12 +178,12 @@ namespace Ixlelin.UserPanel
 			oZZQLite.AddXWhereClause("", objEventArgs.Data["T3"], objEventArgs.Data["V3"]);
 			oZZQLite.Make();
 
-			Dot.StreamObject.QueryRows objQueryRows = new Dot.StreamObject.QueryRows(Trans);
+			QueryRows objQueryRows = new QueryRows(Trans);
 			objQueryRows.CommandText = oZZQLite.SQLStatement;
 			objQueryRows.Top=10;
 			objQueryRows.Open();
 
-			Dot.StreamObject.Wxf objWxf = new Dot.StreamObject.Wxf();
+			Wxf objWxf = new Wxf();
 			objWxf.XDeclareStart();
 			foreach(AttributeMapping objMapping in oZZQLite.AttributeMappings)
 				objWxf.XDeclare(objMapping);
@@ -209,7 +209,7 @@ namespace Ixlelin.UserPanel
 					{
 						if (PK_DATA != "")
 							PK_DATA += "|";
-						PK_DATA += Ixlelin.Framework.Util.ZZGeneral.Base64Encoder(objMapping.ColumnName+"="+objVALUE);
+						PK_DATA += ZZGeneral.Base64Encoder(objMapping.ColumnName+"="+objVALUE);
 					}
 					i++;
 				}
@@ -221,7 +221,7 @@ namespace Ixlelin.UserPanel
 		}
 
 		//--------------------------------------
-		// l Retrieves
+		// Retrieves
 		//--------------------------------------
 		public UID02212AE Retrieves(XEventArgs objEventArgs, UID02212AE _Entity)
 		{
@@ -231,7 +231,7 @@ namespace Ixlelin.UserPanel
 				return _Entity;
 			}
 			
-			Dot.StreamObject.CriteriaRetrieve objRetrieveEntity = new Dot.StreamObject.CriteriaRetrieve(typeof(PNNCDTMEntity));
+			CriteriaRetrieve objRetrieveEntity = new CriteriaRetrieve(typeof(PNNCDTMEntity));
 			objRetrieveEntity.Top = objEventArgs.Top;
 			objCondition = objRetrieveEntity.NewCondition();
 
@@ -299,7 +299,7 @@ namespace Ixlelin.UserPanel
 					{
 						if (objEventArgs.Data.Count > 1)
 						{
-							Dot.StreamObject.Condition objListCondition = objCondition.NewCondition();
+							Condition objListCondition = objCondition.NewCondition();
 							objListCondition.Expression(s,COLUMN_DATA);
 						}
 						else
@@ -326,7 +326,7 @@ namespace Ixlelin.UserPanel
 
 			}
 			_DataPermission.AccessCondition(objCondition);
-			System.Collections.Generic.List<PNNCDTMEntity> objEntitys = Trans.RetrieveEntitys<PNNCDTMEntity>(objRetrieveEntity);
+			List<PNNCDTMEntity> objEntitys = Trans.RetrieveEntitys<PNNCDTMEntity>(objRetrieveEntity);
 
 			ZZTrace.Debug(ZFILE_NAME, "...123456...[" +objEntitys.Count);
 
@@ -362,7 +362,7 @@ namespace Ixlelin.UserPanel
 			{
 				PNNCDTMEntity objEntity = objEntitys[0];
 				
-				Dot.StreamObject.ZZTrace.IXLELIN_DEBUG_LOG = true;
+				ZZTrace.IXLELIN_DEBUG_LOG = true;
 				_Entity.PN_NET_CODE = objEntity.PN_NET_CODE;
 				_Entity.PN_TP_CODE = objEntity.PN_TP_CODE;
 				_Entity.PN_NET_NAME01 = objEntity.PN_NET_NAME01;
@@ -387,7 +387,7 @@ namespace Ixlelin.UserPanel
 		}
 
 		//--------------------------------------
-		// l AddNew
+		// AddNew
 		//--------------------------------------
 		public UID02212AE AddNew(UID02212AE _Entity)
 		{
@@ -415,7 +415,7 @@ namespace Ixlelin.UserPanel
 				return _Entity;
 			}
 			
-			summary.ZADD_DATE = System.DateTime.Now;
+			summary.ZADD_DATE = DateTime.Now;
 			summary.ZADD_USER = ZZLOGON_ID;
 			
 			_DataPermission.TABLE_NAME = "PNNCDTM";
@@ -457,7 +457,7 @@ namespace Ixlelin.UserPanel
 		}
 		
 		//--------------------------------------
-		// l Update
+		// Update
 		//--------------------------------------
 		public UID02212AE Update(UID02212AE _Entity)
 		{
@@ -482,17 +482,17 @@ namespace Ixlelin.UserPanel
 			//--------------------------------------
 			// Header 테이블 변경 
 			//--------------------------------------
-			objRetrieveEntity = new Dot.StreamObject.CriteriaRetrieve(typeof(PNNCDTMEntity));
+			objRetrieveEntity = new CriteriaRetrieve(typeof(PNNCDTMEntity));
 			objCondition = objRetrieveEntity.NewCondition();
 			objCondition.Equals("PN_NET_CODE",_Entity.PN_NET_CODE);
 			_DataPermission.UpdateCondition(objCondition);
-			Dot.StreamObject.EntityObject ent = Trans.RetrieveEntity(objRetrieveEntity);
+			EntityObject ent = Trans.RetrieveEntity(objRetrieveEntity);
 			if (ent != null)
 			{
 				PNNCDTMEntity pNNCDTMEntity = (PNNCDTMEntity)ent;
 				if (pNNCDTMEntity.Verified)
 				{
-					pNNCDTMEntity.ZCHG_DATE = System.DateTime.Now;
+					pNNCDTMEntity.ZCHG_DATE = DateTime.Now;
 					pNNCDTMEntity.ZCHG_USER = ZZLOGON_ID;
 					
 					pNNCDTMEntity.PN_NET_CODE = _Entity.PN_NET_CODE;
@@ -531,7 +531,7 @@ namespace Ixlelin.UserPanel
 		}
 		
 		//--------------------------------------
-		// l Delete
+		// Delete
 		//--------------------------------------
 		public UID02212AE Delete(UID02212AE _Entity)
 		{
@@ -551,44 +551,41 @@ namespace Ixlelin.UserPanel
 			//--------------------------------------
 			// Header 테이블 지우기 
 			//--------------------------------------
-			objRetrieveEntity = new Dot.StreamObject.CriteriaRetrieve(typeof(PNNCDTMEntity));
+			objRetrieveEntity = new CriteriaRetrieve(typeof(PNNCDTMEntity));
 			objCondition = objRetrieveEntity.NewCondition();
 			objCondition.Equals("PN_NET_CODE",_Entity.PN_NET_CODE);
 			_DataPermission.DeleteCondition(objCondition);
-			Dot.StreamObject.EntityObject ent = Trans.RetrieveEntity(objRetrieveEntity);
+			EntityObject ent = Trans.RetrieveEntity(objRetrieveEntity);
 			if (ent != null)
 			{
 				if (ent.Verified)
 				{
 					Trans.DeleteEntity(ent);
-					objRetrieveEntity = new Dot.StreamObject.CriteriaRetrieve(typeof(PNPCDTMEntity));
+					objRetrieveEntity = new CriteriaRetrieve(typeof(PNPCDTMEntity));
 					objCondition = objRetrieveEntity.NewCondition();
 					objCondition.Equals("PN_NET_CODE",_Entity.PN_NET_CODE);
-					System.Collections.Generic.List<Dot.StreamObject.EntityObject> objEntitys = Trans.RetrieveEntitys(objRetrieveEntity);
+					List<EntityObject> objEntitys = Trans.RetrieveEntitys(objRetrieveEntity);
 					for (int i=0;i<objEntitys.Count;i++)
 					{
-						PNPCDTMEntity pNPCDTMEntity = (PNPCDTMEntity)objEntitys[i]; 
-						Trans.DeleteEntity(pNPCDTMEntity);
+						Trans.DeleteEntity(objEntitys[i]);
 					}
 
-					objRetrieveEntity = new Dot.StreamObject.CriteriaRetrieve(typeof(PNTCDTMEntity));
+					objRetrieveEntity = new CriteriaRetrieve(typeof(PNTCDTMEntity));
 					objCondition = objRetrieveEntity.NewCondition();
 					objCondition.Equals("PN_NET_CODE",_Entity.PN_NET_CODE);
 					objEntitys = Trans.RetrieveEntitys(objRetrieveEntity);
 					for (int i=0;i<objEntitys.Count;i++)
 					{
-						PNTCDTMEntity pNTCDTMEntity = (PNTCDTMEntity)objEntitys[i]; 
-						Trans.DeleteEntity(pNTCDTMEntity);
+						Trans.DeleteEntity(objEntitys[i]);
 					}
 
-					objRetrieveEntity = new Dot.StreamObject.CriteriaRetrieve(typeof(PNACDTMEntity));
+					objRetrieveEntity = new CriteriaRetrieve(typeof(PNACDTMEntity));
 					objCondition = objRetrieveEntity.NewCondition();
 					objCondition.Equals("PN_NET_CODE",_Entity.PN_NET_CODE);
 					objEntitys = Trans.RetrieveEntitys(objRetrieveEntity);
 					for (int i=0;i<objEntitys.Count;i++)
 					{
-						PNACDTMEntity pNACDTMEntity = (PNACDTMEntity)objEntitys[i]; 
-						Trans.DeleteEntity(pNACDTMEntity);
+						Trans.DeleteEntity(objEntitys[i]);
 					}
 				}
 				else
@@ -606,9 +603,9 @@ namespace Ixlelin.UserPanel
 		}
 		
 		//--------------------------------------
-		// l UserDefine
+		// UserDefine
 		//--------------------------------------
-		public UID02212AE UserDefine(Ixlelin.Framework.Business.XEventArgs cMethod, UID02212AE _Entity)
+		public UID02212AE UserDefine(XEventArgs objEventArgs, UID02212AE _Entity)
 		{
 			return _Entity;
 		}

@@ -15,8 +15,8 @@ namespace Ixlelin.UserPanel
 
         private UID02212AM _UID02212AM = new UID02212AM();
         private WebLookup objWebLookup = new WebLookup();
-        private Ixlelin.Framework.UI.WebOption objWebOption = new Ixlelin.Framework.UI.WebOption();
-        private Ixlelin.Framework.UI.WebCellsPanel oWebWxfPanel = new Ixlelin.Framework.UI.WebCellsPanel();
+        private WebOption objWebOption = new WebOption();
+        private WebCellsPanel oWebWxfPanel = new WebCellsPanel();
         private Ixlelin.Framework.ZZCaptions _Captions = new Ixlelin.Framework.ZZCaptions();
         private UID02212AV _UID02212AV = new UID02212AV();
 
@@ -83,19 +83,19 @@ namespace Ixlelin.UserPanel
 
                 oEntity.PN_NET_CODE = _UID02212AV.ZZPanels["UID02212A", "XPN_NET_CODE"];
             }
-            Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE1 ");
+            ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE1 ");
             UID02212AE oRetEntity = _UID02212AM.Retrieves(_XEventArgs,oEntity);
-            Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + oRetEntity.DATA_STATUS_CODE);
+            ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + oRetEntity.DATA_STATUS_CODE);
             foreach (LogisticException obj in oRetEntity.Exceptions)
             {
-                Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + obj.Name + " - " + obj.Logistic + " - " + obj.Refx);
+                ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + obj.Name + " - " + obj.Logistic + " - " + obj.Refx);
             }
-            Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + oRetEntity.Exceptions.Count);
-            Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, oRetEntity.PN_NET_CODE);
+            ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + oRetEntity.Exceptions.Count);
+            ZZTrace.Debug(ZFILE_NAME, oRetEntity.PN_NET_CODE);
             
             if (cDefined_Code == "LOOKUP")
             {
-                if (oRetEntity.DATA_STATUS_CODE == ("Verified"))
+                if (oRetEntity.DATA_STATUS_CODE == "Verified")
                 {
                     _UID02212AV.Entity = oRetEntity;
                     _UID02212AV.ZZVIEW_STATUS_CODE = _UID02212AV.ZZEventStatus;
@@ -104,7 +104,7 @@ namespace Ixlelin.UserPanel
             }
             else
             {
-                if (oRetEntity.DATA_STATUS_CODE == ("Verified"))
+                if (oRetEntity.DATA_STATUS_CODE == "Verified")
                 {
                     _UID02212AV.Entity = oRetEntity;
                     _UID02212AV.ZZVIEW_STATUS_CODE = _UID02212AV.ZZEventStatus;
@@ -131,12 +131,12 @@ namespace Ixlelin.UserPanel
         public override void OnUpdate()
         {
             UID02212AE oEntity = _UID02212AM.Update(_UID02212AV.Entity);
-            Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + oEntity.DATA_STATUS_CODE);
+            ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + oEntity.DATA_STATUS_CODE);
             foreach (LogisticException obj in oEntity.Exceptions)
             {
-                Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + obj.Name + " - " + obj.Logistic + " - " + obj.Refx);
+                ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + obj.Name + " - " + obj.Logistic + " - " + obj.Refx);
             }
-            Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + oEntity.Exceptions.Count);
+            ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + oEntity.Exceptions.Count);
             if (oEntity.Exceptions.Count == 0)
             {
                 base.Trans.Commit();
@@ -150,12 +150,12 @@ namespace Ixlelin.UserPanel
         public override void OnAddNew()
         {
             UID02212AE oEntity = _UID02212AM.AddNew(_UID02212AV.Entity);
-            Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + oEntity.DATA_STATUS_CODE);
+            ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + oEntity.DATA_STATUS_CODE);
             foreach (LogisticException obj in oEntity.Exceptions)
             {
-                Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + obj.Name + " - " + obj.Logistic + " - " + obj.Refx);
+                ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + obj.Name + " - " + obj.Logistic + " - " + obj.Refx);
             }
-            Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + oEntity.Exceptions.Count);
+            ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + oEntity.Exceptions.Count);
             if (oEntity.Exceptions.Count == 0)
             {
                 base.Trans.Commit();
@@ -191,7 +191,7 @@ namespace Ixlelin.UserPanel
                 _UID02212AV.Entity = oEntity;
                 _UID02212AV.ZZVIEW_STATUS_CODE = _UID02212AV.ZZEventStatus;
                 _UID02212AV.ZZVIEW_STAGEU_CODE = _UID02212AV.ZZEventStage;
-                Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, cAction_Code + "," + cDefined_Code);
+                ZZTrace.Debug(ZFILE_NAME, cAction_Code + "," + cDefined_Code);
             }
             _UID02212AV.Exceptions = oEntity.Exceptions;
         }
@@ -208,25 +208,25 @@ namespace Ixlelin.UserPanel
 
                 _UID02212AM.Initialize();
                 base.Process();
-                Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "Process");
+                ZZTrace.Debug(ZFILE_NAME, "Process");
             }
             catch (LogisticException ex)
             {
                 _UID02212AV.Exceptions.Add(ex);
-                Dot.StreamObject.ZZTrace.Error(ZFILE_NAME, ex);
+                ZZTrace.Error(ZFILE_NAME, ex);
                 try
                 {
                     this.Trans.RollBack();
                 }
                 catch (Exception rollbackEx)
                 {
-                    Dot.StreamObject.ZZTrace.Error(ZFILE_NAME, rollbackEx);
+                    ZZTrace.Error(ZFILE_NAME, rollbackEx);
                 }
             }
             catch (Exception ex)
             {
                 _UID02212AV.Exceptions.Add(new LogisticException("UID02212A", ex.Message, ""));
-                Dot.StreamObject.ZZTrace.Error(ZFILE_NAME, ex);
+                ZZTrace.Error(ZFILE_NAME, ex);
                 try
                 {
                     this.Trans.RollBack();
@@ -238,14 +238,13 @@ namespace Ixlelin.UserPanel
             finally
             {
                 this.Trans.Close();
-                Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "Finally");
+                ZZTrace.Debug(ZFILE_NAME, "Finally");
             }
         }
 
-        public override void OnInit(System.Web.HttpContext objHttpContext)
+        public override void OnInit(HttpContext objHttpContext)
         {
             _UID02212AV.OnInit(objHttpContext);
-            base.DbName = _UID02212AV.DbName;
             base.DbName = _UID02212AV.DbName;
             base.ZZEventArgs = _UID02212AV.ZZEventArgs;
             base.ZZVIEW_STATUS_CODE = _UID02212AV.ZZVIEW_STATUS_CODE;

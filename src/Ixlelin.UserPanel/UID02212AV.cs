@@ -585,7 +585,7 @@ namespace Ixlelin.UserPanel
 			_WebCellsPanel.Process();
 
 			oWindow.WindowsStatus = _STATUS_DATA;
-			oWindow.UID_CODE = "UID02212A"; ;
+			oWindow.UID_CODE = "UID02212A";
 			oWindow.Template = "";
 			oWindow.Trans = Trans;
 			oWindow.Exceptions = Exceptions;
