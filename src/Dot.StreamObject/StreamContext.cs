@@ -50,6 +50,7 @@ namespace Dot.StreamObject
 			{
 				_Transaction.Rollback();
 				_Connection.Close();
+				_Connection = null;
 				_Transaction = null;
 			}
 		}

@@ -73,7 +73,7 @@ namespace Ixlelin.Tests
 			Assert.Equal("", Error(Done(logic, logic.AddNew(new UID02212AE { PN_NET_CODE = " N1 ", PN_TP_CODE = "WAN", PN_NET_NAME01 = "First" }))));
 			Assert.Equal("ADMIN|HQ|50|WAN", TestDb.Execute("SELECT ZADD_USER || '|' || ZSECURITY_CODE1 || '|' || ZSECURITY_RIGHT || '|' || PN_TP_CODE FROM PNNCDTM WHERE PN_NET_CODE = 'N1'"));
 
-			logic = Logic();
+			// The closed context reads on, with a connection for each statement.
 			Assert.Equal("PN_NET_CODE:DataExist", Error(Done(logic, logic.AddNew(new UID02212AE { PN_NET_CODE = "N1", PN_TP_CODE = "WAN" }))));
 			logic = Logic();
 			Assert.Equal("PN_NET_CODE:DataMiss", Error(Done(logic, logic.AddNew(new UID02212AE { PN_NET_CODE = "  ", PN_TP_CODE = "WAN" }))));
